@@ -81,34 +81,34 @@ public class camRotate : MonoBehaviour {
 			}
 		}
 		
-		if (ang==0 && Input.GetKey(KeyCode.D)){
+		if (ang==0 && !moveZtT && Input.GetKey(KeyCode.D)){
 			moveZtN=true;
 		}
 		
-		if (ang==90 && Input.GetKey(KeyCode.D)){
+		if (ang==90 && !moveNtZ && Input.GetKey(KeyCode.D)){
 			moveNtO=true;
 		}
 
-		if (ang==180 && Input.GetKey(KeyCode.D)){
+		if (ang==180 && !moveOtN && Input.GetKey(KeyCode.D)){
 			moveOtT=true;
 		}
-		if (ang==270 && Input.GetKey(KeyCode.D)){
+		if (ang==270 && !moveTtO && Input.GetKey(KeyCode.D)){
 			moveTtZ=true;
 		}
 
 		
-		if (ang==90 && Input.GetKey(KeyCode.A)){
+		if (ang==90 && !moveNtO && Input.GetKey(KeyCode.A)){
 			moveNtZ=true;
 		}
 		
-		if (ang==180 && Input.GetKey(KeyCode.A)){
+		if (ang==180 && !moveOtT && Input.GetKey(KeyCode.A)){
 			moveOtN=true;
 		}
 
-		if (ang==270 && Input.GetKey(KeyCode.A)){
+		if (ang==270 && !moveTtZ && Input.GetKey(KeyCode.A)){
 			moveTtO=true;
 		}
-		if (ang==0 && Input.GetKey(KeyCode.A)){
+		if (ang==0 && !moveZtN && Input.GetKey(KeyCode.A)){
 			moveZtT=true;
 		}
 
@@ -190,18 +190,18 @@ public class camRotate : MonoBehaviour {
 	public void LeftArrowUp(){
 		// On-screen buttons are ignored while paused.
 		if (Time.timeScale == 1) {
-			if (ang == 0) {
+			if (ang == 0 && !moveZtN) {
 				moveZtT = true;
 			}
-			if (ang == 90) {
+			if (ang == 90 && !moveNtO) {
 				moveNtZ = true;
 			}
 
-			if (ang == 180) {
+			if (ang == 180 && !moveOtT) {
 				moveOtN = true;
 			}
 
-			if (ang == 270) {
+			if (ang == 270 && !moveTtZ) {
 				moveTtO = true;
 			}
 		}
@@ -209,18 +209,18 @@ public class camRotate : MonoBehaviour {
 
 	public void RightButtonUp(){
 		if (Time.timeScale == 1) {
-			if (ang == 0) {
+			if (ang == 0 && !moveZtT) {
 				moveZtN = true;
 			}
-			if (ang == 90) {
+			if (ang == 90 && !moveNtZ) {
 				moveNtO = true;
 			}
 
-			if (ang == 180) {
+			if (ang == 180 && !moveOtN) {
 				moveOtT = true;
 			}
 
-			if (ang == 270) {
+			if (ang == 270 && !moveTtO) {
 				moveTtZ = true;
 			}
 		}

@@ -166,6 +166,10 @@ public class jobs {
 		Run("");
 		Assert.Equal(90, PlayerPrefs.GetInt("CamAngle"));
 		Assert.Equal(game.player.transform.position, game.cam.transform.position);
+		Run("A");
+		Run("D RightButtonUp");
+		Run("", 7);
+		Assert.Equal(0, yaw);
 	}
 
 	[Fact]
